@@ -1,0 +1,6 @@
+namespace Pelrenor.Setup.SSKViewer.StateHandlers
+{
+    public interface IInstallState
+    {
+    }
+}
