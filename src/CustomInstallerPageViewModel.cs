@@ -105,20 +105,24 @@ namespace Pelrenor.Setup.SSKViewer
         {
             string strInstallLocation = "";
             strInstallLocation = setupServices.Engine.GetEngineProperty(strFolder);
-            // Expands [NAME] references one at a time until no '[' remains. For example
-            // "[ProgramFilesFolder]App" becomes that property's value followed by "App". A '['
-            // with no ']' after it, or a property whose value contains its own reference, keeps
-            // this loop from ending.
-            while (strInstallLocation.Contains("["))
+            // Expands [NAME] references one at a time, left to right. For example
+            // "[ProgramFilesFolder]App" becomes that property's value followed by "App". A value
+            // put in is not searched again, so one that contains its own reference stays as it is,
+            // and so does a '[' with no ']' after it.
+            int searchIndex = 0;
+            while (strInstallLocation.IndexOf('[', searchIndex) >= 0)
             {
-                int openIndex = strInstallLocation.IndexOf('[');
-                int closeIndex = strInstallLocation.IndexOf(']');
-                // Takes the text between the first '[' and the first ']', without the brackets.
+                int openIndex = strInstallLocation.IndexOf('[', searchIndex);
+                int closeIndex = strInstallLocation.IndexOf(']', openIndex);
+                if (closeIndex < 0)
+                {
+                    break;
+                }
+                // Takes the text between the '[' and the first ']' after it, without the brackets.
                 string tempString = strInstallLocation.Substring(openIndex + 1, closeIndex - openIndex - 1);
                 string properValue = setupServices.Engine.GetEngineProperty(tempString);
-                // Replace swaps every occurrence of the same reference, so repeated names cost one
-                // lookup.
-                strInstallLocation = strInstallLocation.Replace("[" + tempString + "]", properValue);
+                strInstallLocation = strInstallLocation.Substring(0, openIndex) + properValue + strInstallLocation.Substring(closeIndex + 1);
+                searchIndex = openIndex + properValue.Length;
             }
 
             return strInstallLocation;

@@ -5,6 +5,7 @@ namespace Pelrenor.Setup.SSKViewer.Tests
     using System.ComponentModel.Composition.Hosting;
     using System.IO;
     using System.Linq;
+    using System.Threading.Tasks;
     using Bootstrapper;
     using CustomPages;
     using Pages;
@@ -31,11 +32,15 @@ namespace Pelrenor.Setup.SSKViewer.Tests
             return page;
         }
 
-        [Fact]
-        public void ModelReadyExpandsEachReferenceInInstallLocation()
+        // A ']' before its '[', a '[' with no ']' and a value that refers to itself are kept as they are.
+        [Theory(Timeout = 10000)]
+        [InlineData("[Root][Vendor]/[App]/[Vendor]", "/opt/Acme/Viewer/Acme")]
+        [InlineData("/opt]old/[App]/[draft", "/opt]old/Viewer/[draft")]
+        [InlineData("[Loop]/[App]", "[Loop]/Viewer")]
+        public async Task ModelReadyExpandsEachReferenceInInstallLocation(string location, string expected)
         {
-            var page = Page(0, "INSTALLLOCATION=[Root][Vendor]/[App]/[Vendor]", "Root=/opt/", "Vendor=Acme", "App=Viewer");
-            Assert.Equal("/opt/Acme/Viewer/Acme", page.InstallFolder);
+            var page = await Task.Run(() => Page(0, "INSTALLLOCATION=" + location, "Root=/opt/", "Vendor=Acme", "App=Viewer", "Loop=[Loop]"));
+            Assert.Equal(expected, page.InstallFolder);
             page.ShowWarnings();
             page.BootstrapperModelReady();
             Assert.Equal(ValidationStatus.NotValidated, page.InstallPathValidationStatus);
