@@ -101,10 +101,9 @@ namespace Pelrenor.Setup.SSKViewer
         }
 
 
-        private string GetInstallFolder(string strFolder)
+        private string GetInstallFolder(string propertyName)
         {
-            string strInstallLocation = "";
-            strInstallLocation = setupServices.Engine.GetEngineProperty(strFolder);
+            string strInstallLocation = setupServices.Engine.GetEngineProperty(propertyName);
             // Expands [NAME] references one at a time, left to right. For example
             // "[ProgramFilesFolder]App" becomes that property's value followed by "App". A value
             // put in is not searched again, so one that contains its own reference stays as it is,
@@ -119,10 +118,10 @@ namespace Pelrenor.Setup.SSKViewer
                     break;
                 }
                 // Takes the text between the '[' and the first ']' after it, without the brackets.
-                string tempString = strInstallLocation.Substring(openIndex + 1, closeIndex - openIndex - 1);
-                string properValue = setupServices.Engine.GetEngineProperty(tempString);
-                strInstallLocation = strInstallLocation.Substring(0, openIndex) + properValue + strInstallLocation.Substring(closeIndex + 1);
-                searchIndex = openIndex + properValue.Length;
+                string referenceName = strInstallLocation.Substring(openIndex + 1, closeIndex - openIndex - 1);
+                string referenceValue = setupServices.Engine.GetEngineProperty(referenceName);
+                strInstallLocation = strInstallLocation.Substring(0, openIndex) + referenceValue + strInstallLocation.Substring(closeIndex + 1);
+                searchIndex = openIndex + referenceValue.Length;
             }
 
             return strInstallLocation;
