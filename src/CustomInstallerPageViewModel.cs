@@ -139,8 +139,6 @@ namespace Pelrenor.Setup.SSKViewer
         }
         public bool ValidateInstallPath()
         {
-            bool bvalid = true;
-
             if (!setupServices.InstallPath.IsLegalPath(strInstallFolder))
             {
                 InstallPathValidationStatus = ValidationStatus.Invalid;
@@ -170,7 +168,7 @@ namespace Pelrenor.Setup.SSKViewer
 
             InstallPathValidationStatus = ValidationStatus.Valid;
 
-            return bvalid;
+            return true;
         }
 
         public override void OnPreInstall()
