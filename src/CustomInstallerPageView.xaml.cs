@@ -19,11 +19,11 @@ namespace Pelrenor.Setup.SSKViewer
 
         private void UserControl_Loaded_1(object sender, RoutedEventArgs e)
         {
-            var rootView = this.ParentOfType<UxtTransitioningContent>();
+            var transitioningContent = this.ParentOfType<UxtTransitioningContent>();
             // Swaps the footer only when this page is the content currently shown by the
             // transitioning host, so a page that loads without being current leaves the footer
             // alone.
-            if (rootView != null && DataContext == rootView.Content)
+            if (transitioningContent != null && DataContext == transitioningContent.Content)
             {
                 ChangeFooter();
             }
