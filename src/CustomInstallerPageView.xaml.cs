@@ -34,7 +34,7 @@ namespace Pelrenor.Setup.SSKViewer
             // Deferred through the dispatcher so the footer changes after the current layout pass.
             Dispatcher.BeginInvoke(new Action(() =>
             {
-                var changeFooter = ((RootView)Application.Current.MainWindow).FindName("FooterControlContent") as ContentControl;
+                var changeFooter = Application.Current.MainWindow.FindName("FooterControlContent") as ContentControl;
                 // Cleared first so bindings update even when DataContext is the same object as
                 // before.
                 changeFooter.DataContext = null;
